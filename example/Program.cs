@@ -93,7 +93,7 @@ public static class Program {
 		}
 	}
 
-	static string Path (Transform t) {
+	public static string Path (Transform t) {
 		return t.parent == null ? t.gameObject.name : Path(t.parent) + "/" + t.gameObject.name;
 	}
 
@@ -178,7 +178,7 @@ public static class Program {
 		camera.orthographicSize = 5.4f;
 		camera.aspect = 16f / 9f;
 		Transform canvas = Node(null, "Canvas", typeof(Canvas)).transform;
-		canvas.localScale = new Vector3(0.01f, 0.01f, 1f);
+		canvas.localScale = new Vector3(0.01f, 0.01f, 0.01f);
 
 		Transform menu = Node(canvas, "MainMenu").transform;
 		Nodes(menu, typeof(Button), "ButtonPlay", "ButtonMute", "ButtonUnmute", "ButtonChar", "ButtonNoAds", "ButtonFreeCoins");
