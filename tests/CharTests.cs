@@ -87,15 +87,7 @@ public class CharTests : Game
 		Assert.Null(Find("RestoreOutput"));
 		Assert.False(Data.CharUnlocked(18));
 
-		StoreInventory.balances[bundle] = 1;
-		try
-		{
-			Do("click ButtonRestore");
-		}
-		finally
-		{
-			StoreInventory.balances.Clear();
-		}
+		RestoreWithBalance(bundle);
 		Assert.Equal("Restore Succeeded", Text("RestoreOutput/Text"));
 		Assert.True(Data.IsPremiumPurchased());
 		Assert.Equal("Char20", Preview(20).name);

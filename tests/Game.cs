@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -78,6 +79,20 @@ public abstract class Game
 			}));
 		Object.DestroyImmediate(probe.gameObject);
 		Do("hold " + ((power - 5) * Time.deltaTime).ToString(CultureInfo.InvariantCulture), "wait 1.5");
+	}
+
+	// The billing stand-in holds the item only for this one click of ButtonRestore.
+	protected void RestoreWithBalance(string itemId)
+	{
+		StoreInventory.balances[itemId] = 1;
+		try
+		{
+			Do("click ButtonRestore");
+		}
+		finally
+		{
+			StoreInventory.balances.Clear();
+		}
 	}
 
 	protected void FallShort()
