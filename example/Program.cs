@@ -33,7 +33,7 @@ public static class Program {
 		string name = words.Length > 1 ? words[1] : "";
 		string[] message = name.Split(new[] { ' ' }, 3);
 		GameObject target = GameObject.Find(message[0]);
-		if (target == null && "press release send".Contains(words[0])) {
+		if (target == null && new[] { "press", "release", "send" }.Contains(words[0])) {
 			Console.WriteLine("There is no active " + message[0]);
 			return;
 		}

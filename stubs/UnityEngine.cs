@@ -605,22 +605,28 @@ namespace UnityEngine
 	{
 		const string path = "PlayerPrefs.txt";
 
-		static Dictionary<string, string> Read()
+		static Dictionary<string, string> values;
+
+		static Dictionary<string, string> Values
 		{
-			return File.Exists(path) ? File.ReadAllLines(path).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
+			get
+			{
+				if (values == null)
+					values = File.Exists(path) ? File.ReadAllLines(path).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
+				return values;
+			}
 		}
 
 		static void Set(string key, object value)
 		{
-			Dictionary<string, string> values = Read();
-			values[key] = Convert.ToString(value, CultureInfo.InvariantCulture);
-			File.WriteAllLines(path, values.Select(p => p.Key + "\t" + p.Value));
+			Values[key] = Convert.ToString(value, CultureInfo.InvariantCulture);
+			File.WriteAllLines(path, Values.Select(p => p.Key + "\t" + p.Value));
 		}
 
 		public static string GetString(string key)
 		{
 			string value;
-			return Read().TryGetValue(key, out value) ? value : "";
+			return Values.TryGetValue(key, out value) ? value : "";
 		}
 
 		public static int GetInt(string key)
@@ -654,6 +660,7 @@ namespace UnityEngine
 
 		public static void DeleteAll()
 		{
+			Values.Clear();
 			File.Delete(path);
 		}
 	}
