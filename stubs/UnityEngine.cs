@@ -47,7 +47,7 @@ namespace UnityEngine
 			Input.up = mouseUp;
 			Input.key = key;
 			Time.time += Time.deltaTime;
-			foreach (GameObject g in objects.ToArray())
+			foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToArray())
 				Wake(g);
 			Each(b => { if (!b.started) { b.started = true; Send(b, "Start"); } });
 			Each(b => { if (b.started) Send(b, "FixedUpdate"); });
@@ -73,27 +73,27 @@ namespace UnityEngine
 					if (g.transform.parent == null && !g.keep)
 						Remove(g);
 				scenes[name]();
-				foreach (GameObject g in objects.ToArray())
+				foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToArray())
 					Wake(g);
 			}
 		}
 
 		internal static IEnumerable<GameObject> Live()
 		{
-			return objects.Where(g => !g.destroyed && !g.IsAsset() && g.activeInHierarchy);
+			return objects.Where(g => g.IsLive());
 		}
 
 		static void Each(Action<MonoBehaviour> action)
 		{
 			foreach (GameObject g in objects.ToArray())
 				foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToArray())
-					if (!b.destroyed && b.awoken && g.activeInHierarchy && !g.IsAsset())
+					if (!b.destroyed && b.awoken && g.IsLive())
 						action(b);
 		}
 
 		internal static void Wake(GameObject g)
 		{
-			if (g.destroyed || g.IsAsset() || !g.activeInHierarchy)
+			if (!g.IsLive())
 				return;
 			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToArray())
 				if (!b.awoken)
@@ -216,9 +216,7 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.gameObject.name);
 			copy.activeSelf = source.gameObject.activeSelf;
-			copy.transform.parent = parent;
-			if (parent != null)
-				parent.children.Add(copy.transform);
+			copy.transform.SetParent(parent, false);
 			copy.transform.localPosition = source.localPosition;
 			copy.transform.localScale = source.localScale;
 			copy.transform.eulerAngles = source.eulerAngles;
@@ -283,6 +281,11 @@ namespace UnityEngine
 		internal bool IsAsset()
 		{
 			return asset || (transform.parent != null && transform.parent.gameObject.IsAsset());
+		}
+
+		internal bool IsLive()
+		{
+			return !destroyed && !IsAsset() && activeInHierarchy;
 		}
 
 		public void SetActive(bool value)
