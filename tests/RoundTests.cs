@@ -75,6 +75,9 @@ public class RoundTests : Game
 		Assert.Equal("1", Text("Summary(Clone)/BoxScore/TextCoinValue"));
 		Assert.Equal("", Text("Summary(Clone)/BoxScore/TextCoinIncrement"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Coin"));
+		Find("Summary(Clone)").GetComponent<UITween>().FadeTo(0.5f, 0);
+		Do("wait 0.02");
+		Assert.Equal(0.5f, Find("Summary(Clone)").GetComponent<CanvasGroup>().alpha);
 
 		Do("click ButtonRetry", "wait 0.5");
 		Assert.Null(Find("MainMenu"));

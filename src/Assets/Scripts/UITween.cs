@@ -11,6 +11,9 @@ public class UITween : MonoBehaviour {
 		to = alpha;
 		this.time = time;
 		elapsed = 0;
+		if (time <= 0) {
+			GetComponent<CanvasGroup>().alpha = alpha;
+		}
 	}
 
 	void Update () {
