@@ -51,7 +51,7 @@ public class Demo : MonoBehaviour {
 		
 		Invoke ("Launch", 3.5F);
 		
-		text.GetComponent<Text>().text = "Instruction";
+		text.text = "Instruction";
 		
 		iconFinger.GetComponent<MultiSprite>().SetSprite(0);
 		
@@ -94,12 +94,12 @@ public class Demo : MonoBehaviour {
 	
 	void SetTextCharge()
 	{
-		text.GetComponent<Text>().text = "Tap and hold";
+		text.text = "Tap and hold";
 	}
 	
 	void SetTextLaunch()
 	{
-		text.GetComponent<Text>().text = "Release";
+		text.text = "Release";
 	}
 	
 	void Update () {
@@ -118,7 +118,7 @@ public class Demo : MonoBehaviour {
 			float currentAlpha = 1F;
 			float interpolationPram = currentAlpha / (positions.Count / 2);
 			for (int i = 0; i < positions.Count/2; i++) {
-				GameObject newDot = (GameObject) GameObject.Instantiate(dotPrefab);
+				GameObject newDot = GameObject.Instantiate(dotPrefab);
 				newDot.GetComponent<MultiSprite>().SetSprite(0);
 				newDot.transform.position = (Vector2) positions[i] + new Vector2(0F,0.5F);
 				newDot.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, currentAlpha);

@@ -339,7 +339,7 @@ public class CharPage : MonoBehaviour
 
 	void OpenPremiumPage()
 	{
-		premiumPage = Instantiate(premiumPagePrefab) as GameObject;
+		premiumPage = Instantiate(premiumPagePrefab);
 		premiumPage.transform.SetParent(transform, false);
         premiumPage.transform.FindChild("ButtonBuy").GetComponent<Button>().interactable = !Data.IsPremiumPurchased();
 		
@@ -372,7 +372,7 @@ public class CharPage : MonoBehaviour
 	
 	void OpenUnlockedPremiumPage()
 	{
-		premiumUnlockedPage = Instantiate(premiumUnlockedPagePrefab) as GameObject;
+		premiumUnlockedPage = Instantiate(premiumUnlockedPagePrefab);
 		premiumUnlockedPage.transform.SetParent(transform, false);
 
 		premiumUnlockedPage.transform.FindChild("ButtonClose").GetComponent<Button>().onClick.AddListener(ClosePremiumUnlockedPage);
@@ -407,7 +407,7 @@ public class CharPage : MonoBehaviour
 		Vector3 scale = GetScale(index - currentCharId);
 		float halfWidth = 175f * scale.x;
 
-		charPreviewList[index] = Instantiate(charPreviewPrefab) as GameObject;
+		charPreviewList[index] = Instantiate(charPreviewPrefab);
 		charPreviewList[index].transform.SetParent(transform, false);
 		charPreviewList[index].transform.position = position;
 		charPreviewList[index].transform.localScale = scale;

@@ -112,10 +112,10 @@ public class Chick : MonoBehaviour
     public void Charge(int power)
     {
         SetSprite(State.Charge);
-        head.transform.localPosition = new Vector2(head.transform.localPosition.x, power / 35f * -0.15f);
-        body.transform.localScale = new Vector3(1f, 1f - (power / 35f * 0.4f), 1f);
+        head.localPosition = new Vector2(head.localPosition.x, power / 35f * -0.15f);
+        body.localScale = new Vector3(1f, 1f - (power / 35f * 0.4f), 1f);
         if (hand != null)
-            hand.transform.localScale = new Vector3(1f, 1f - (power / 35f * 0.4f), 1f);
+            hand.localScale = new Vector3(1f, 1f - (power / 35f * 0.4f), 1f);
     }
 
     public void Launch(int power)

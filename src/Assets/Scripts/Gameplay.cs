@@ -287,7 +287,7 @@ public class Gameplay : MonoBehaviour {
 			summary.transform.FindChild("BoxScore").FindChild("TextCoinValue").GetComponent<Text>().text = Data.GetCoin().ToString();
 		}
 
-		Destroy(charPage.gameObject);
+		Destroy(charPage);
 
 		if (mainmenu != null) {
 			ResetChar ();
@@ -360,7 +360,7 @@ public class Gameplay : MonoBehaviour {
 	/// Menutup halaman pembelian penghapus iklan
 	///</summary>
 	void CloseRemoveAdsPage() {
-		Destroy(removeAdsPage.gameObject);
+		Destroy(removeAdsPage);
 		if (mainmenu != null) {
 			ResetChar ();
 		}
