@@ -262,9 +262,8 @@ public class Gameplay : MonoBehaviour {
 	void OpenCharPage() {
 
 		if(mainmenu == null){
-			AudioSource a = GetComponent<AudioSource>();
-			a.clip = ambiencePrefabs[5];
-			a.Play();
+			audioSource.clip = ambiencePrefabs[5];
+			audioSource.Play();
 		}
 
 		charPage = Instantiate(charPagePrefab);
@@ -281,9 +280,8 @@ public class Gameplay : MonoBehaviour {
 	void CloseCharPage() {
 		
 		if(mainmenu == null){
-			AudioSource a = GetComponent<AudioSource>();
-			a.clip = ambiencePrefabs[setId];
-			a.Play();
+			audioSource.clip = ambiencePrefabs[setId];
+			audioSource.Play();
 			summary.transform.FindChild("BoxScore").FindChild("TextCoinValue").GetComponent<Text>().text = Data.GetCoin().ToString();
 		}
 
@@ -458,9 +456,8 @@ public class Gameplay : MonoBehaviour {
 
 		Destroy(mainmenu);
 
-		AudioSource a = GetComponent<AudioSource>();
-		a.clip = ambiencePrefabs[setId];
-		a.Play();
+		audioSource.clip = ambiencePrefabs[setId];
+		audioSource.Play();
 		boxScore.SetActive(true);
 
 		if(!Data.IsInstructionShown()){
