@@ -18,7 +18,7 @@ public class Data {
 	private static bool removeAdsPurchased;
 	
 	private static bool demoCompleted;
-	private static bool instuctionShown;
+	private static bool instructionShown;
 	
 	private static DateTime nextLuckyChanceTime;
 	private static DateTime nextFreeCoinsTime;
@@ -40,7 +40,7 @@ public class Data {
 		premiumPurchased = false;
 		removeAdsPurchased = false;
 		demoCompleted = false;
-		instuctionShown = false;
+		instructionShown = false;
 		
 		luckyChanceCount = 3;
 		nextLuckyChanceTime = DateTime.Today.Date;
@@ -62,7 +62,7 @@ public class Data {
 		SetBool ("PremiumPurchased", premiumPurchased);
 		SetBool ("RemoveAdsPurchased", removeAdsPurchased);
 		SetBool ("DemoIntro", demoCompleted);
-		SetBool ("InstructionShown", instuctionShown);
+		SetBool ("InstructionShown", instructionShown);
 		
 		SetInt ("LuckyChanceCount", luckyChanceCount);
 		SetString ("LuckyChanceTime", nextLuckyChanceTime.ToBinary().ToString());
@@ -83,7 +83,7 @@ public class Data {
 		premiumPurchased = GetBool("PremiumPurchased");
 		removeAdsPurchased = GetBool("RemoveAdsPurchased");
 		demoCompleted = GetBool("DemoIntro");
-		instuctionShown = GetBool("InstructionShown");
+		instructionShown = GetBool("InstructionShown");
 		
 		luckyChanceCount = GetInt("LuckyChanceCount");
 		nextLuckyChanceTime = DateTime.FromBinary(Convert.ToInt64(GetString("LuckyChanceTime")));
@@ -174,11 +174,11 @@ public class Data {
 	}
 	
 	public static bool IsInstructionShown() {
-		return instuctionShown;
+		return instructionShown;
 	}
 	
 	public static void CompleteInstruction() {
-		instuctionShown = true;
+		instructionShown = true;
 	}
 	
 	public static void PlayLuckyChance() {

@@ -116,14 +116,14 @@ public class Demo : MonoBehaviour {
 			
 			ArrayList positions = Chick.GetPositions((int) power);
 			float currentAlpha = 1F;
-			float interpolationPram = currentAlpha / (positions.Count / 2);
+			float interpolationParam = currentAlpha / (positions.Count / 2);
 			for (int i = 0; i < positions.Count/2; i++) {
 				GameObject newDot = GameObject.Instantiate(dotPrefab);
 				newDot.GetComponent<MultiSprite>().SetSprite(0);
 				newDot.transform.position = (Vector2) positions[i] + new Vector2(0F,0.5F);
 				newDot.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, currentAlpha);
 				dotList.Add(newDot);	
-				currentAlpha = currentAlpha - interpolationPram;
+				currentAlpha = currentAlpha - interpolationParam;
 			}
 			
 			chick.Charge((int) power);

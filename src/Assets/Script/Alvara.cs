@@ -85,8 +85,8 @@ public class Alvara : MonoBehaviour {
 		zplayjc.CallStatic("showLog",data);
 		
 		JavaScriptSerializer jsonSerialize = new JavaScriptSerializer();
-		Task [] taskes = jsonSerialize.Deserialize<Task []> (data);//这个字符串中包含的任务信息是json格式，，解析后给游戏报告任务
-		foreach (Task task in taskes) {
+		Task [] tasks = jsonSerialize.Deserialize<Task []> (data);//这个字符串中包含的任务信息是json格式，，解析后给游戏报告任务
+		foreach (Task task in tasks) {
 			ReportingTasks(task.eventId);
 		}
 	}
